@@ -47,7 +47,7 @@ public class PieceBehavior : MonoBehaviour {
     {
         // Zero means no move. Otherwise it is 1 up, 2 right, 3 down or 4 left, matching the cases
         // below.
-        direction = TableroBehavior.SetFreeDirection(parentId);
+        direction = TableroBehavior.GetFreeDirection(parentId);
         if (direction != 0)//hay espacio libre y estamos al lado.
         {
             exparent = transform.parent;

@@ -10,7 +10,7 @@ public class TableroBehavior : MonoBehaviour {
 	public static int freePositionId;
 	public static float freeX, freeY;
 
-	// SetFreeDirection is static, so it reads the width from here.
+	// GetFreeDirection is static, so it reads the width from here.
 	static int columns;
 	int slots;
 
@@ -36,7 +36,7 @@ public class TableroBehavior : MonoBehaviour {
 		for (int moves = 10 * Data.level + 1; moves > 0; )
 		{
 			int from = Random.Range(0, slots);
-			if (SetFreeDirection(from) != 0)
+			if (GetFreeDirection(from) != 0)
 			{
 				Transform piece = transform.Find("Position" + from).GetChild(0);
 				piece.parent = FreePosition();
@@ -50,7 +50,7 @@ public class TableroBehavior : MonoBehaviour {
 	}
 
 	// How the piece in slot parentId moves into the free slot: 1 up, 2 right, 3 down, 4 left, or 0.
-	public static int SetFreeDirection(int parentId)
+	public static int GetFreeDirection(int parentId)
 	{
 		if (freePositionId == parentId - columns)
 		{

@@ -40,7 +40,7 @@ public class Tests {
 	// The piece in the first slot that does or does not border the free one.
 	static Transform Piece (bool next)
 	{
-		return Slot(Enumerable.Range(0, 9).First(i => i != TableroBehavior.freePositionId && TableroBehavior.SetFreeDirection(i) != 0 == next)).GetChild(0);
+		return Slot(Enumerable.Range(0, 9).First(i => i != TableroBehavior.freePositionId && TableroBehavior.GetFreeDirection(i) != 0 == next)).GetChild(0);
 	}
 
 	static bool MusicOn ()
@@ -165,13 +165,13 @@ public class Tests {
 	}
 
 	[Fact]
-	public void SetFreeDirectionTellsEachWayAndNoneAcrossARowEnd ()
+	public void GetFreeDirectionTellsEachWayAndNoneAcrossARowEnd ()
 	{
 		Click("Play");
 		TableroBehavior.freePositionId = 3;
-		Assert.Equal(new[] { 1, 3, 4, 0 }, new[] { 6, 0, 4, 2 }.Select(TableroBehavior.SetFreeDirection));
+		Assert.Equal(new[] { 1, 3, 4, 0 }, new[] { 6, 0, 4, 2 }.Select(TableroBehavior.GetFreeDirection));
 		TableroBehavior.freePositionId = 2;
-		Assert.Equal(new[] { 2, 0, 0 }, new[] { 1, 3, 0 }.Select(TableroBehavior.SetFreeDirection));
+		Assert.Equal(new[] { 2, 0, 0 }, new[] { 1, 3, 0 }.Select(TableroBehavior.GetFreeDirection));
 	}
 
 	[Fact]
